@@ -8,21 +8,21 @@ namespace NationalInstruments.Skyline.License.LicenseMessages
     public enum DemoStartMode
     {
         /// <summary>
-        /// Begin a demo of any version.
+        /// Check out demos of all components when none of them is licensed.
         /// </summary>
-        [EnumMember(Value = "BEGIN_ANY_DEMO")]
-        BeginAnyDemo,
+        [EnumMember(Value = "CHECKOUT_ALL_IF_NO_LICENSES")]
+        CheckoutAllIfNoLicenses,
 
         /// <summary>
-        /// Begin a demo only of this version.
+        /// Check out a demo of each component that is not licensed.
         /// </summary>
-        [EnumMember(Value = "BEGIN_SAME_VERSION_DEMO")]
-        BeginSameVersionDemo,
+        [EnumMember(Value = "CHECKOUT_INDIVIDUALLY_IF_NO_LICENSE")]
+        CheckoutIndividuallyIfNoLicense,
 
         /// <summary>
         /// Don't start the demo.
         /// </summary>
         [EnumMember(Value = "DO_NOT_BEGIN_DEMO")]
-        DoNotBeginDemo
+        CheckoutNone
     }
 }

@@ -11,25 +11,24 @@ namespace NationalInstruments.Skyline.License.LicenseMessages
        /// Feature is not licensed.
        /// </summary>
         [EnumMember(Value = "NOT_LICENSED")]
-        NotLicensed,
+        NoOrInvalidLicense,
 
         /// <summary>
         /// Feature is licensed.
         /// </summary>
         [EnumMember(Value = "LICENSED")]
-        Licensed,
+        Valid,
 
         /// <summary>
-        /// Written on the wire as the text code "DEMO", not as its number, so renaming the member
-        /// leaves exchanged messages unchanged.
+        /// Feature's trial has expired.
         /// </summary>
-        [EnumMember(Value = "DEMO")]
-        Demo,
+        [EnumMember(Value = "TRIAL_EXPIRED")]
+        TrialExpired,
 
         /// <summary>
-        /// Feature is running as a full demo.
+        /// The license status could not be read.
         /// </summary>
-        [EnumMember(Value = "FULL_DEMO")]
-        FullDemo
+        [EnumMember(Value = "ERROR")]
+        Error
     }
 }
