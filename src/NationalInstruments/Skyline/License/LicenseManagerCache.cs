@@ -22,15 +22,15 @@ namespace NationalInstruments.Skyline.License {
     ) {
       componentResults = new List<LicenseMessages.ComponentStatus>();
       LicenseMessages.ComponentStatusRequest[]
-        organizedComponentRequests = componentRequests.ToArray();
+        componentRequestArray = componentRequests.ToArray();
       var neededComponentStatuses = new List<LicenseMessages.ComponentStatus>();
       var checkOutRequests = new List<IndexedCheckOutRequest>();
 
       // The whole lookup and checkout runs under the cache lock, so concurrent callers are
       // serialized through the license client.
       lock (CachedComponents) {
-        for (var requestIndex = 0; requestIndex < organizedComponentRequests.Length; requestIndex++) {
-          var request = organizedComponentRequests[requestIndex];
+        for (var requestIndex = 0; requestIndex < componentRequestArray.Length; requestIndex++) {
+          var request = componentRequestArray[requestIndex];
           // A cached entry is reused only if it is under five seconds old and its demo mode fits;
           // otherwise the component is rechecked.
           if (CachedComponents.TryGetValue(request, out var stat)
@@ -71,7 +71,7 @@ namespace NationalInstruments.Skyline.License {
               serviceResult.RemainingDays = GetRemainingLicensedDays(checkOutRequest, checkOutResults, checkOutStatus);
               serviceResult.IsServerCheckout = checkOutResults.IsCheckoutFromServer(checkOutRequest);
               // Caches the same object that is returned, keyed by name and version only.
-              CachedComponents[organizedComponentRequests[requestIndex]] = new TimeStampedComponentStatus(serviceResult);
+              CachedComponents[componentRequestArray[requestIndex]] = new TimeStampedComponentStatus(serviceResult);
             }
 
           } catch (KeyNotFoundException) {
