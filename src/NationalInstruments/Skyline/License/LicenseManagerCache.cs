@@ -140,8 +140,7 @@ namespace NationalInstruments.Skyline.License {
 
       foreach (var request in componentRequests) {
         foreach (var user in userList) {
-          var licenseRequest = new CheckoutRequest(request.Name, new Version(request.Version), user);
-          licenseRequests.Add(licenseRequest);
+          licenseRequests.Add(new CheckoutRequest(request.Name, new Version(request.Version), user));
         }
       }
 
